@@ -22,6 +22,7 @@ public class antennaeTops : MonoBehaviour
     Vector3 mousePos = Input.mousePosition;
     mousePos.z = distanceFromCamera;
     mousePos = Camera.main.ScreenToWorldPoint(mousePos);
+    point.transform.position = mousePos;
 
   }
 

@@ -35,8 +35,7 @@ public class connections : MonoBehaviour
 
     void Update()
     {
-        // The branch order sets the priority: W wins over A, A over S, S over D. Unlike
-        // slugMovement, this also requires moss3 to allow the move.
+        // The branch order sets the priority: W wins over A, A over S, S over D.
         if (Input.GetKey(KeyCode.W) && mossScript.canforward && mossScript1.canforward && mossScript2.canforward && mossScript3.canforward)
         {
             anim.SetBool("isWalking", true);

@@ -60,9 +60,7 @@ public class slugMovement : MonoBehaviour
 
     void Update()
     {
-        // Only moss, moss1 and moss2 are checked here; moss3 affects the animation in connections
-        // but not the movement.
-        if (Input.GetKey(KeyCode.W) && mossScript.canforward && mossScript1.canforward && mossScript2.canforward)
+        if (Input.GetKey(KeyCode.W) && mossScript.canforward && mossScript1.canforward && mossScript2.canforward && mossScript3.canforward)
         {
             anim.SetBool("isWalking", true);
             // moving keeps walk.Play from restarting the clip every frame while a key is held; the
@@ -74,7 +72,7 @@ public class slugMovement : MonoBehaviour
             // The slug's forward is its local +X axis (transform.right), at 4 units per second.
             transform.position = transform.position + transform.right * Time.deltaTime * speed;
         }
-        else if (Input.GetKey(KeyCode.A) && mossScript.canturn && mossScript1.canturn && mossScript2.canturn)
+        else if (Input.GetKey(KeyCode.A) && mossScript.canturn && mossScript1.canturn && mossScript2.canturn && mossScript3.canturn)
         {
 
             if (!Input.GetKey(KeyCode.D) && (!moving)) {
@@ -86,7 +84,7 @@ public class slugMovement : MonoBehaviour
             StartCoroutine(RotateMe(Vector3.up * -10f, 0.1f));
             anim.SetBool("isWalking", true);
         }
-        else if (Input.GetKey(KeyCode.S) && mossScript.canbackward && mossScript1.canbackward && mossScript2.canbackward)
+        else if (Input.GetKey(KeyCode.S) && mossScript.canbackward && mossScript1.canbackward && mossScript2.canbackward && mossScript3.canbackward)
         {
             if (!moving) {
                 moving = true;
@@ -95,7 +93,7 @@ public class slugMovement : MonoBehaviour
             transform.position = transform.position - transform.right * Time.deltaTime * speed;
             anim.SetBool("isWalking", true);
         }
-        else if (Input.GetKey(KeyCode.D) && mossScript.canturn && mossScript1.canturn && mossScript2.canturn)
+        else if (Input.GetKey(KeyCode.D) && mossScript.canturn && mossScript1.canturn && mossScript2.canturn && mossScript3.canturn)
         {
 
             if (!Input.GetKey(KeyCode.A) && (!moving)) {
