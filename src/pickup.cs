@@ -59,9 +59,8 @@ public class pickup : MonoBehaviour
             // view while held.
             transform.localPosition = onHand.transform.position;
             transform.parent = GameObject.Find("Main Camera").transform;
-            // The second assignment replaces the first, so only rotation stays frozen.
             rig.constraints = RigidbodyConstraints.FreezePosition;
-            rig.constraints = RigidbodyConstraints.FreezeRotation;
+            rig.constraints |= RigidbodyConstraints.FreezeRotation;
             ani.SetBool("isMovingObject", true);
             ani2.SetBool("isMovingObject", true);
         }
@@ -70,11 +69,12 @@ public class pickup : MonoBehaviour
 
 
     /// <summary>
-    /// Runs on every mouse release over the object, even if no pick-up happened, so the drop sound
-    /// and the reset always occur.
+    /// Drops the object on mouse release; as in OnMouseDown, only while touching, so a click out of
+    /// reach plays no drop sound.
     /// </summary>
     private void OnMouseUp()
     {
+        if (!touching) return;
         transform.parent = null;
         drop.Play();
         rig.useGravity = true;
@@ -125,6 +125,8 @@ public class pickup : MonoBehaviour
         // The one-second delay lets the object be seen falling before it returns to the place it
         // held at Start.
         yield return new WaitForSeconds(1);
+        rig.velocity = Vector3.zero;
+        rig.angularVelocity = Vector3.zero;
         transform.position = originalPos;
         transform.rotation = originalRot;
     }

@@ -24,6 +24,7 @@ public class slugMovement : MonoBehaviour
     public AudioSource sparkles;
 
     bool moving;
+    bool turning;
 
     int berryCount;
 
@@ -79,9 +80,9 @@ public class slugMovement : MonoBehaviour
                 moving = true;
                 walk.Play();
             }
-            // A fresh 10-degree rotation over 0.1 s starts every frame the key is held, and these
-            // overlap; each one takes its start angle from the current rotation.
-            StartCoroutine(RotateMe(Vector3.up * -10f, 0.1f));
+            // While the key is held, a 10-degree rotation over 0.1 s starts once the previous one
+            // has ended; each one takes its start angle from the current rotation.
+            if (!turning) StartCoroutine(RotateMe(Vector3.up * -10f, 0.1f));
             anim.SetBool("isWalking", true);
         }
         else if (Input.GetKey(KeyCode.S) && mossScript.canbackward && mossScript1.canbackward && mossScript2.canbackward && mossScript3.canbackward)
@@ -100,7 +101,7 @@ public class slugMovement : MonoBehaviour
                 moving = true;
                 walk.Play();
             }
-            StartCoroutine(RotateMe(Vector3.up * 10f, 0.1f));
+            if (!turning) StartCoroutine(RotateMe(Vector3.up * 10f, 0.1f));
             anim.SetBool("isWalking", true);
         }
         else
@@ -114,15 +115,17 @@ public class slugMovement : MonoBehaviour
 
     IEnumerator RotateMe(Vector3 byAngles, float inTime)
     {
+        turning = true;
         var fromAngle = transform.rotation;
         var toAngle = Quaternion.Euler(transform.eulerAngles + byAngles);
-        // t advances by deltaTime/inTime, so the slerp finishes after about inTime seconds; it
-        // ends as soon as t reaches 1 and never sets toAngle exactly.
+        // t advances by deltaTime/inTime, so the slerp finishes after about inTime seconds, at toAngle.
         for (var t = 0f; t < 1; t += Time.deltaTime / inTime)
         {
             transform.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return null;
         }
+        transform.rotation = toAngle;
+        turning = false;
     }
 
     private void OnTriggerEnter(Collider other)

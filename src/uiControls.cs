@@ -32,9 +32,8 @@ public class uiControls : MonoBehaviour
 
     void Update()
     {
-        // While onFloor stays true, a new ifFall coroutine starts on every frame, so the message
-        // canvases are toggled by many overlapping runs.
-        if (slugScript.onFloor && canLose)
+        // The lose canvas that ifFall shows keeps it from starting again while onFloor stays true.
+        if (slugScript.onFloor && canLose && !lose.GetComponent<Canvas>().enabled)
         {
             StartCoroutine(ifFall());
         }

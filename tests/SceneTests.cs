@@ -99,6 +99,8 @@ public class SceneTests
         Assert.True(Shown("lose"));
         Run("wait 1");
         Assert.True(!Shown("lose") && Shown("controls"));
+        Run("enter slug worldFloor", "wait 0.2");
+        Assert.True(Shown("lose"));
         Run("wait 3");
         Assert.False(Shown("controls"));
     }
@@ -139,8 +141,10 @@ public class SceneTests
         Assert.True(Playing(name, 1) && body.useGravity);
         Assert.Equal(RigidbodyConstraints.None, body.constraints);
         Assert.False(Either("isMovingObject"));
+        body.velocity = new Vector3(0, -5, 0);
         Run($"enter {name} worldFloor", "wait 1.1");
         Near(new Vector3(name == "pebble" ? -2 : -3, 0, 1), thing.transform.position);
+        Near(Vector3.zero, body.velocity);
     }
 
     [Fact]

@@ -87,6 +87,7 @@ namespace UnityEngine
     {
     }
 
+    [System.Flags]
     public enum RigidbodyConstraints
     {
         None = 0,
