@@ -58,8 +58,8 @@ public class woodPickup : MonoBehaviour
         {
             // Restores the normal pair of materials while the object is held, mirroring what
             // OnTriggerExit sets.
-            oMaterials[0] = mat1 as Material;
-            oMaterials[1] = mat2 as Material;
+            oMaterials[0] = mat1;
+            oMaterials[1] = mat2;
             rend.materials = oMaterials;
             pick.Play();
             rig.useGravity = false;
@@ -96,8 +96,8 @@ public class woodPickup : MonoBehaviour
         // The highlight materials mark that the object can be grabbed; touching gates OnMouseDown.
         if (other.tag == "pickUp")
         {
-            oMaterials[0] = newMat1 as Material;
-            oMaterials[1] = newMat2 as Material;
+            oMaterials[0] = newMat1;
+            oMaterials[1] = newMat2;
             rend.materials = oMaterials;
             
             touching = true;
@@ -112,8 +112,8 @@ public class woodPickup : MonoBehaviour
     {
         if (other.tag == "pickUp")
         {
-            oMaterials[0] = mat1 as Material;
-            oMaterials[1] = mat2 as Material;
+            oMaterials[0] = mat1;
+            oMaterials[1] = mat2;
             rend.materials = oMaterials;
             
             touching = false;
